@@ -1,0 +1,34 @@
+using AssemblyCSharp;
+using UnityEngine;
+
+public class WhiteTileGeneratorTwo : MonoBehaviour {
+
+    public GameObject tileObject;
+    private int posints;
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+    /// <summary>
+    /// Spawns one tile each time the flag is raised. The flag is cleared first so later steps don't
+    /// repeat the spawn.
+    /// </summary>
+    void FixedUpdate()
+    {
+        if(Constants.canGenerateWhiteTwo)
+        {
+            Constants.canGenerateWhiteTwo = false;
+            GenerateTile();
+        }
+    }
+
+    private void GenerateTile()
+    {
+        GameObject newTile = Instantiate(tileObject,this.transform.position,Quaternion.identity) as GameObject;
+    }
+}
