@@ -127,7 +127,7 @@ namespace UnityEngine.UI {
 
 public class Text : Component {
     public string text = "";
-    public Color color;
+    public Color color = new Color(0, 0, 0);
 }
 
 public class Image : Component {
