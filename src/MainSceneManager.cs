@@ -140,6 +140,7 @@ public class MainSceneManager : MonoBehaviour {
                }
                else if(hit.collider != null && hit.transform.gameObject.tag == "ResumeButton")
                {
+                   Constants.isGamePaused = false;
                    pausedObject.SetActive(false);
                    pauseButton.SetActive(true);
                    startObject.SetActive(true);
