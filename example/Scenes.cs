@@ -75,9 +75,9 @@ public static class Scenes {
         manager.startObject.SetActive(false);
         manager.pauseButton = Box(Button("PauseButton", null, 2.3f, 4.5f, manager, "ClickOnPauseButton").gameObject, 0.8f, 0.8f, Constants.PAUSE_BUTTON_TAG);
         manager.pausedObject = Make("PausedPanel", null, 0, 0, -1);
-        PanelButton(Constants.RESUME_BUTTON_TAG, manager.pausedObject, 0, 1);
-        PanelButton(Constants.RESTART_BUTTON_TAG, manager.pausedObject, 0, 0);
-        PanelButton(Constants.HOME_BUTTON_TAG, manager.pausedObject, 0, -1);
+        PanelButton(Constants.RESUME_BUTTON_TAG, manager.pausedObject, -1.8f, -4.5f);
+        PanelButton(Constants.RESTART_BUTTON_TAG, manager.pausedObject, 0, -4.5f);
+        PanelButton(Constants.HOME_BUTTON_TAG, manager.pausedObject, 1.8f, -4.5f);
         manager.pausedObject.SetActive(false);
         manager.gameOverObject = Make("GameOverPanel", null, 0, 0, -1);
         manager.gameOverTitleLabel = Make("Title", manager.gameOverObject.transform, 0, 3, -1).AddComponent<TextMesh>();
