@@ -35,17 +35,17 @@ public static class Scenes {
         menu.buttonObject = Make("SettingButtons", menu.settingObject.transform, -2, -4.5f);
         menu.soundImage = Button("SoundButton", menu.buttonObject.transform, -2, -3.5f, menu, "ClickOnSoundButton");
         menu.musicImage = Button("MusicButton", menu.buttonObject.transform, -2, -2.5f, menu, "ClickOnMusicButton");
-        menu.buttonObject.SetActive(false);
+        menu.buttonObject.activeSelf = false;
         menu.rateObject = Make("RatePrompt", null, 0, 0, -1);
         Make("RateText", menu.rateObject.transform, 0, 1, -1).AddComponent<TextMesh>().text = "Rate this game?";
         Button("RateOkButton", menu.rateObject.transform, -1, 0, menu, "ClickOnRateOkButton");
         Button("RateCancelButton", menu.rateObject.transform, 1, 0, menu, "ClickOnRateCancelButton");
-        menu.rateObject.SetActive(false);
+        menu.rateObject.activeSelf = false;
         menu.exitObject = Make("ExitPrompt", null, 0, 0, -1);
         Make("ExitText", menu.exitObject.transform, 0, 1, -1).AddComponent<TextMesh>().text = "Exit the game?";
         Button("ExitOkButton", menu.exitObject.transform, -1, 0, menu, "ClickOnExitOkButton");
         Button("ExitCancelButton", menu.exitObject.transform, 1, 0, menu, "ClickOnExitCancelButton");
-        menu.exitObject.SetActive(false);
+        menu.exitObject.activeSelf = false;
     }
 
     /// <summary>
@@ -72,13 +72,13 @@ public static class Scenes {
         manager.scoreLabel = Make("Score", manager.scoreObejct.transform, 0, 4.5f, -1).AddComponent<Text>();
         manager.startObject = Make("Countdown", null, 0, 0, -1);
         manager.startObject.AddComponent<Text>();
-        manager.startObject.SetActive(false);
+        manager.startObject.activeSelf = false;
         manager.pauseButton = Box(Button("PauseButton", null, 2.3f, 4.5f, manager, "ClickOnPauseButton").gameObject, 0.8f, 0.8f, Constants.PAUSE_BUTTON_TAG);
         manager.pausedObject = Make("PausedPanel", null, 0, 0, -1);
         PanelButton(Constants.RESUME_BUTTON_TAG, manager.pausedObject, -1.8f, -4.5f);
         PanelButton(Constants.RESTART_BUTTON_TAG, manager.pausedObject, 0, -4.5f);
         PanelButton(Constants.HOME_BUTTON_TAG, manager.pausedObject, 1.8f, -4.5f);
-        manager.pausedObject.SetActive(false);
+        manager.pausedObject.activeSelf = false;
         manager.gameOverObject = Make("GameOverPanel", null, 0, 0, -1);
         manager.gameOverTitleLabel = Make("Title", manager.gameOverObject.transform, 0, 3, -1).AddComponent<TextMesh>();
         manager.gameOverTitleLabel.text = "GAME OVER";
@@ -86,7 +86,7 @@ public static class Scenes {
         manager.gameOverBestScore = Make("BestScore", manager.gameOverObject.transform, 0, 1, -1).AddComponent<Text>();
         PanelButton(Constants.RESTART_BUTTON_TAG, manager.gameOverObject, -1, -1);
         PanelButton(Constants.HOME_BUTTON_TAG, manager.gameOverObject, 1, -1);
-        manager.gameOverObject.SetActive(false);
+        manager.gameOverObject.activeSelf = false;
 
         GameObject whiteTile = Engine.Prefab(Tile(Constants.WHITE_TILE_TAG, new Color(1, 1, 1)));
         GameObject blackTile = Tile(Constants.BLACK_TILE_TAG, new Color(0, 0, 0));

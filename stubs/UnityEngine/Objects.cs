@@ -1,5 +1,6 @@
 // Stand-in for Unity's object model: Object, GameObject, Component, Transform and MonoBehaviour.
 // Unity is not rebuilt here; these hold only what the game's scripts call, and Engine runs them.
+using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -56,8 +57,15 @@ public class GameObject : Object {
         get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
     }
 
+    /// <summary>
+    /// Prints what the code shows or hides; a scene's builder sets activeSelf as its file holds it.
+    /// </summary>
     public void SetActive(bool value)
     {
+        if (value != activeSelf)
+        {
+            Console.WriteLine((value ? "Shows " : "Hides ") + name);
+        }
         activeSelf = value;
     }
 
