@@ -1,9 +1,9 @@
 // Stand-in for the Unity player loop and scene manager, for the host (example/) that builds the
 // scenes and drives them. Unity is not rebuilt: this does only the engine's work the game's scripts
 // rely on. A frame is 1/60 s of real time. A behaviour's Start runs once before its first message.
-// Each frame: FixedUpdate in 0.02 s steps of scaled time (each step then moves the 2D bodies and calls OnTriggerEnter2D on
-// both objects of every pair of box colliders that starts to overlap), Update, one step of each
-// coroutine, the Invokes that are due, and at the end a scene load that was asked for.
+// Each frame: FixedUpdate in 0.02 s steps of scaled time (each step then moves the 2D bodies and
+// calls OnTriggerEnter2D on both objects of every pair of box colliders that starts to overlap),
+// Update, one step of each coroutine, the Invokes that are due, and at the end a scene load.
 using System;
 using System.Collections;
 using System.Collections.Generic;
