@@ -138,21 +138,13 @@ public static class Engine {
                     now.Add((colliders[i], colliders[j]));
                     if (!touching.Contains((colliders[i], colliders[j])))
                     {
-                        Trigger(colliders[i], colliders[j]);
-                        Trigger(colliders[j], colliders[i]);
+                        colliders[i].SendMessage("OnTriggerEnter2D", colliders[j]);
+                        colliders[j].SendMessage("OnTriggerEnter2D", colliders[i]);
                     }
                 }
             }
         }
         touching = now;
-    }
-
-    private static void Trigger(BoxCollider2D self, BoxCollider2D other)
-    {
-        foreach (MonoBehaviour behaviour in self.gameObject.components.OfType<MonoBehaviour>().ToArray())
-        {
-            Call(behaviour, "OnTriggerEnter2D", other);
-        }
     }
 
     internal static IEnumerable<BoxCollider2D> ActiveColliders()
@@ -192,12 +184,12 @@ public static class Engine {
         }
     }
 
-    internal static void Call(MonoBehaviour behaviour, string methodName, params object[] arguments)
+    internal static void Call(MonoBehaviour behaviour, string methodName, object value = null)
     {
         MethodInfo method = behaviour.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
         if (method != null)
         {
-            method.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, method.GetParameters().Length == 0 ? null : arguments, null);
+            method.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, method.GetParameters().Length == 0 ? null : new[] { value }, null);
         }
     }
 }

@@ -127,15 +127,16 @@ public class Component : Object {
     }
 
     /// <summary>
-    /// Runs the method of that name, public or not, on every behaviour of this object.
+    /// Runs the method of that name, public or not, on every behaviour of this object, with the
+    /// value where the method takes one.
     /// </summary>
-    public void SendMessage(string methodName)
+    public void SendMessage(string methodName, object value = null)
     {
         foreach (Component component in gameObject.components.ToArray())
         {
             if (component is MonoBehaviour behaviour)
             {
-                Engine.Call(behaviour, methodName);
+                Engine.Call(behaviour, methodName, value);
             }
         }
     }
