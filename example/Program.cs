@@ -72,7 +72,8 @@ public static class Game {
     /// </summary>
     static void Click(string name)
     {
-        foreach (var button in Scenes.buttons.Where(b => b.button.activeInHierarchy))
+        var shown = Scenes.buttons.Where(b => b.button.activeInHierarchy).ToList();
+        foreach (var button in shown)
         {
             if (button.method == "ClickOn" + name + "Button" || button.button.name == name + "Button")
             {
@@ -81,7 +82,7 @@ public static class Game {
                 return;
             }
         }
-        Console.WriteLine("No button " + name + " on screen; there are: " + string.Join(", ", Scenes.buttons.Where(b => b.button.activeInHierarchy).Select(b => b.button.name)));
+        Console.WriteLine("No button " + name + " on screen; there are: " + string.Join(", ", shown.Select(b => b.button.name)));
     }
 
     static Vector3 ToScreen(float x, float y)
