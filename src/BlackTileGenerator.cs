@@ -31,6 +31,6 @@ public class BlackTileGenerator : MonoBehaviour {
 
     void GenerateTile()
     {
-        GameObject blackTileObject = (GameObject) Instantiate(tileObject, transform.position, Quaternion.identity);
+        Instantiate(tileObject, transform.position, Quaternion.identity);
     }
 }

@@ -30,6 +30,6 @@ public class WhiteTileGenerator : MonoBehaviour {
 
     private void GenerateTile()
     {
-        GameObject newTile = Instantiate(tileObject,this.transform.position,Quaternion.identity) as GameObject;
+        Instantiate(tileObject,this.transform.position,Quaternion.identity);
     }
 }

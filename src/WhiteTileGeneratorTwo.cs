@@ -29,6 +29,6 @@ public class WhiteTileGeneratorTwo : MonoBehaviour {
 
     private void GenerateTile()
     {
-        GameObject newTile = Instantiate(tileObject,this.transform.position,Quaternion.identity) as GameObject;
+        Instantiate(tileObject,this.transform.position,Quaternion.identity);
     }
 }
