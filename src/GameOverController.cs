@@ -31,9 +31,8 @@ public class GameOverController : MonoBehaviour {
         {
             Constants.isGameOver = true;
             NotificationCenter.DefaultCenter().PostNotification(this, Constants.IS_GAME_OVER);
-            GameObject game = other.transform.parent.gameObject;
-            game.GetComponent<SpriteRenderer>().sprite = gameOverSprite;
-            gameOverObject = game;
+            gameOverObject = other.transform.parent.gameObject;
+            gameOverObject.GetComponent<SpriteRenderer>().sprite = gameOverSprite;
             ChangeColor();
 
         }

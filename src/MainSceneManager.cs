@@ -98,8 +98,7 @@ public class MainSceneManager : MonoBehaviour {
                        scoreLabel.text = points.ToString();
                        // The black tile needs at least one child, and the first child is hidden on
                        // tap.
-                       GameObject child = hit.transform.gameObject.transform.GetChild(0).gameObject;
-                       child.SetActive(false);
+                       hit.transform.GetChild(0).gameObject.SetActive(false);
                        hit.transform.gameObject.GetComponent<SpriteRenderer>().sprite = touchSprite;
                        hit.transform.gameObject.GetComponent<SpriteRenderer>().color = touchColor;
                    }
@@ -203,10 +202,8 @@ public class MainSceneManager : MonoBehaviour {
         scoreObejct.SetActive(false);
         if(!PlayerPrefs.GetString("bestScore").Equals(string.Empty))
         {
-            int previousScore;
-            int lastScore;
-            previousScore = int.Parse(PlayerPrefs.GetString("bestScore"));
-            lastScore = int.Parse(scoreLabel.text);
+            int previousScore = int.Parse(PlayerPrefs.GetString("bestScore"));
+            int lastScore = int.Parse(scoreLabel.text);
             if(lastScore> previousScore)
             {
                 PlayerPrefs.SetString("bestScore",lastScore.ToString());
@@ -222,9 +219,9 @@ public class MainSceneManager : MonoBehaviour {
         }
         else
         {
-            PlayerPrefs.SetString("bestScore",scoreLabel.text.ToString());
-            gameOverLastScore.text = scoreLabel.text.ToString();
-            gameOverBestScore.text = scoreLabel.text.ToString();
+            PlayerPrefs.SetString("bestScore",scoreLabel.text);
+            gameOverLastScore.text = scoreLabel.text;
+            gameOverBestScore.text = scoreLabel.text;
             gameOverTitleLabel.text = "HIGH SCORE";
         }
         ShowAddsOnGameOver();
