@@ -21,7 +21,7 @@ public class TileController : MonoBehaviour {
     {
         if(!Constants.isGameOver)
         {
-            GetComponent<Rigidbody2D>().velocity = new Vector2(GetComponent<Rigidbody2D>().velocity.x,- AssemblyCSharp.Constants.tileVelocity);
+            GetComponent<Rigidbody2D>().velocity = new Vector2(GetComponent<Rigidbody2D>().velocity.x,- Constants.tileVelocity);
         }
         else
         {
