@@ -89,7 +89,7 @@ public class MainSceneManager : MonoBehaviour {
            {
                if(!Constants.isShowingTimeController)
                {
-                   if(hit.collider != null && hit.transform.gameObject.tag == "BlackTile")
+                   if(hit.collider != null && hit.transform.gameObject.tag == Constants.BLACK_TILE_TAG)
                    {
                        int rndClip = UnityEngine.Random.Range(0,clipsArray.Length);
                        PlayAudioClip(clipsArray[rndClip]);
@@ -102,7 +102,7 @@ public class MainSceneManager : MonoBehaviour {
                        hit.transform.gameObject.GetComponent<SpriteRenderer>().sprite = touchSprite;
                        hit.transform.gameObject.GetComponent<SpriteRenderer>().color = touchColor;
                    }
-                   else if(hit.collider != null && hit.transform.gameObject.tag == "WhiteTile")
+                   else if(hit.collider != null && hit.transform.gameObject.tag == Constants.WHITE_TILE_TAG)
                    {
                        PlayAudioClip(gameoverClip);
                        hit.transform.gameObject.GetComponent<SpriteRenderer>().color = gameOverColor;
@@ -112,7 +112,7 @@ public class MainSceneManager : MonoBehaviour {
                        // count.
                        SaveLastScore();
                    }
-                   else if(hit.collider != null && hit.transform.gameObject.tag == "PauseButton")
+                   else if(hit.collider != null && hit.transform.gameObject.tag == Constants.PAUSE_BUTTON_TAG)
                    {
                        Constants.isGamePaused = true;
                        Time.timeScale = 0;
@@ -123,7 +123,7 @@ public class MainSceneManager : MonoBehaviour {
            }
            else
            {
-               if(hit.collider != null && hit.transform.gameObject.tag == "RestartButton")
+               if(hit.collider != null && hit.transform.gameObject.tag == Constants.RESTART_BUTTON_TAG)
                {
                    // Statics survive LoadLevel and so do a timeScale of 0 from pausing, so both
                    // are reset before reloading.
@@ -131,13 +131,13 @@ public class MainSceneManager : MonoBehaviour {
                    Time.timeScale = 1;
                    Application.LoadLevel("MainScene");
                }
-               else if(hit.collider != null && hit.transform.gameObject.tag == "HomeButton")
+               else if(hit.collider != null && hit.transform.gameObject.tag == Constants.HOME_BUTTON_TAG)
                {
                    Constants.ResetVariables();
                    Application.LoadLevel("MenuScene");
                    Debug.Log("Home button");
                }
-               else if(hit.collider != null && hit.transform.gameObject.tag == "ResumeButton")
+               else if(hit.collider != null && hit.transform.gameObject.tag == Constants.RESUME_BUTTON_TAG)
                {
                    Constants.isGamePaused = false;
                    pausedObject.SetActive(false);

@@ -31,7 +31,7 @@ public class TileGeneratorController : MonoBehaviour {
     /// </summary>
     void OnTriggerEnter2D(Collider2D other)
     {
-        if(other.gameObject.tag.Equals("TileGeneratorDetector"))
+        if(other.gameObject.tag.Equals(Constants.TILE_GENERATOR_CHECK_TAG))
         {
             // The objects are repositioned before the flags are raised. Spawners create tiles at
             // their own position on their next FixedUpdate, so new tiles appear in the new
