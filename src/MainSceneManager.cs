@@ -61,7 +61,7 @@ public class MainSceneManager : MonoBehaviour {
 
          // Lets other code end the round by posting "CheckGameOver", which runs the method of that
          // name below.
-         NotificationCenter.DefaultCenter().AddObserver(this, "CheckGameOver");
+         NotificationCenter.DefaultCenter().AddObserver(this, Constants.IS_GAME_OVER);
     }
 	
 	// Update is called once per frame
@@ -200,13 +200,13 @@ public class MainSceneManager : MonoBehaviour {
     {
         pauseButton.SetActive(false);
         scoreObejct.SetActive(false);
-        if(!PlayerPrefs.GetString("bestScore").Equals(string.Empty))
+        if(!PlayerPrefs.GetString(Constants.BEST_SCORE_PREF).Equals(string.Empty))
         {
-            int previousScore = int.Parse(PlayerPrefs.GetString("bestScore"));
+            int previousScore = int.Parse(PlayerPrefs.GetString(Constants.BEST_SCORE_PREF));
             int lastScore = int.Parse(scoreLabel.text);
             if(lastScore> previousScore)
             {
-                PlayerPrefs.SetString("bestScore",lastScore.ToString());
+                PlayerPrefs.SetString(Constants.BEST_SCORE_PREF,lastScore.ToString());
                 gameOverTitleLabel.text = "HIGH SCORE";
                 gameOverLastScore.text = lastScore.ToString();
                 gameOverBestScore.text = lastScore.ToString();
@@ -219,7 +219,7 @@ public class MainSceneManager : MonoBehaviour {
         }
         else
         {
-            PlayerPrefs.SetString("bestScore",scoreLabel.text);
+            PlayerPrefs.SetString(Constants.BEST_SCORE_PREF,scoreLabel.text);
             gameOverLastScore.text = scoreLabel.text;
             gameOverBestScore.text = scoreLabel.text;
             gameOverTitleLabel.text = "HIGH SCORE";

@@ -38,9 +38,9 @@ public class MenuSceneController : MonoBehaviour {
         }
         // Preferences are stored as "ok" or "no". Empty means never set, so the default is on and
         // gets saved. Any value other than "ok" counts as off.
-        if(!PlayerPrefs.GetString("sound_pref").Equals(string.Empty))
+        if(!PlayerPrefs.GetString(Constants.SOUND_PREF).Equals(string.Empty))
         {
-            if(PlayerPrefs.GetString("sound_pref").Equals("ok"))
+            if(PlayerPrefs.GetString(Constants.SOUND_PREF).Equals("ok"))
             {
                 Constants.isSoundOn=true;
                 soundImage.sprite = soundOnSprite;
@@ -53,14 +53,14 @@ public class MenuSceneController : MonoBehaviour {
         }
         else
         {
-            PlayerPrefs.SetString("sound_pref","ok");
+            PlayerPrefs.SetString(Constants.SOUND_PREF,"ok");
             soundImage.sprite = soundOnSprite;
             Constants.isSoundOn=true;
         }
 
-        if(!PlayerPrefs.GetString("music_pref").Equals(string.Empty))
+        if(!PlayerPrefs.GetString(Constants.MUSIC_PREF).Equals(string.Empty))
         {
-            if(PlayerPrefs.GetString("music_pref").Equals("ok"))
+            if(PlayerPrefs.GetString(Constants.MUSIC_PREF).Equals("ok"))
             {
                 Constants.isMusicOn= true;
                 musicImage.sprite = musicOnSprite; 
@@ -74,14 +74,14 @@ public class MenuSceneController : MonoBehaviour {
         }
         else
         {
-            PlayerPrefs.SetString("music_pref","ok");
+            PlayerPrefs.SetString(Constants.MUSIC_PREF,"ok");
             musicImage.sprite = musicOnSprite; 
             Constants.isMusicOn= true;
         }
         // The best score is shown as saved, or "000" when no score exists yet.
-        if(!PlayerPrefs.GetString("bestScore").Equals(string.Empty))
+        if(!PlayerPrefs.GetString(Constants.BEST_SCORE_PREF).Equals(string.Empty))
         {
-            string score = PlayerPrefs.GetString("bestScore");
+            string score = PlayerPrefs.GetString(Constants.BEST_SCORE_PREF);
             bestScoreLabel.text = score;
 
         }
@@ -100,7 +100,7 @@ public class MenuSceneController : MonoBehaviour {
                 // Once rated, back always asks to exit. Otherwise the first press on each visit to
                 // the menu shows the rate prompt, because isRateShowed resets when the scene
                 // loads, and later presses ask to exit.
-                if(!PlayerPrefs.GetString("rate_pref").Equals(string.Empty))
+                if(!PlayerPrefs.GetString(Constants.RATE_PREF).Equals(string.Empty))
                 {
                     exitObject.SetActive(true);
                 }
@@ -142,13 +142,13 @@ public class MenuSceneController : MonoBehaviour {
     {
         if(!Constants.isSoundOn)
         {
-            PlayerPrefs.SetString("sound_pref","ok");
+            PlayerPrefs.SetString(Constants.SOUND_PREF,"ok");
             soundImage.sprite = soundOnSprite;
             Constants.isSoundOn=true;
         }
         else
         {
-            PlayerPrefs.SetString("sound_pref","no");
+            PlayerPrefs.SetString(Constants.SOUND_PREF,"no");
             soundImage.sprite = soundOffSprite;
             Constants.isSoundOn=false;
         }
@@ -158,14 +158,14 @@ public class MenuSceneController : MonoBehaviour {
     {
         if(!Constants.isMusicOn)
         {
-            PlayerPrefs.SetString("music_pref","ok");
+            PlayerPrefs.SetString(Constants.MUSIC_PREF,"ok");
             musicImage.sprite = musicOnSprite;
             cameraAudioSource.Play();
             Constants.isMusicOn=true;
         }
         else
         {
-            PlayerPrefs.SetString("music_pref","no");
+            PlayerPrefs.SetString(Constants.MUSIC_PREF,"no");
             musicImage.sprite = musicOffSprite;
            cameraAudioSource.Stop();
             Constants.isMusicOn=false;
@@ -198,7 +198,7 @@ public class MenuSceneController : MonoBehaviour {
     public void ClickOnRateOkButton()
     {
         Application.OpenURL("https://play.google.com/store/apps/details?id=YOUR_APP_ID");
-        PlayerPrefs.SetString("rate_pref","ok");
+        PlayerPrefs.SetString(Constants.RATE_PREF,"ok");
         rateObject.SetActive(false);
     }
 
