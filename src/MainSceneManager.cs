@@ -224,7 +224,7 @@ public class MainSceneManager : MonoBehaviour {
             gameOverBestScore.text = scoreLabel.text;
             gameOverTitleLabel.text = "HIGH SCORE";
         }
-        ShowAddsOnGameOver();
+        ShowAdsOnGameOver();
     }
 
     /// <summary>
@@ -322,7 +322,7 @@ public class MainSceneManager : MonoBehaviour {
     /// The counter is static, so it counts across restarts. The first game over leaves it at 1, and
     /// the second shows the ad and sets it back to 0.
     /// </summary>
-    private void ShowAddsOnGameOver()
+    private void ShowAdsOnGameOver()
     {
         Constants.showAds = Constants.showAds + 1;
         if(Constants.showAds == 2)
