@@ -81,8 +81,7 @@ public class MenuSceneController : MonoBehaviour {
         // The best score is shown as saved, or "000" when no score exists yet.
         if(!PlayerPrefs.GetString(Constants.BEST_SCORE_PREF).Equals(string.Empty))
         {
-            string score = PlayerPrefs.GetString(Constants.BEST_SCORE_PREF);
-            bestScoreLabel.text = score;
+            bestScoreLabel.text = PlayerPrefs.GetString(Constants.BEST_SCORE_PREF);
 
         }
         else
